@@ -8,4 +8,3 @@ public class Var : MonoBehaviour
     public static int score = 0;
     public const int scorePerClick = 1;
 }
-public enum GameState { MainMenu, GamePlay, GamePlayStreak, Pause }
