@@ -133,8 +133,9 @@ public class JobTests
 
         Run("wait 1.6", "play", "wait 1", "click", "esc");
         float angle = Example.rotation.transform.eulerAngles.z;
-        string paused = Run("wait 1");
+        string paused = Run("wait 2.5");
         Assert.Contains("state=Pause score=1", paused);
+        Assert.Contains("crumbs=1", paused);
         Assert.Contains("icon=pause", paused);
         Assert.Contains("color=0.45,0.45,0.50 gray=0.00 pitch=0.70 timescale=0 ui=pause", paused);
         Assert.True(Example.levelSlider.transform.parent.localScale.x > 1);
