@@ -32,6 +32,12 @@ public class Cookie : MonoBehaviour
 
     void Update()
     {
+        // OnMouseOver runs only over the collider, so a press dragged off the cookie is released here.
+        if (clicked && Input.GetMouseButtonUp(0))
+        {
+            OnMouseOver();
+        }
+
         // Eases the sprite back after a finished cookie sets it to newCookieScale.
         cookieSprite.transform.localScale = Vector3.Lerp(cookieSprite.transform.localScale, defaultSpriteScale, Time.deltaTime * scaleLerpSpeed);
 
@@ -70,6 +76,7 @@ public class Cookie : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
+                clicked = true;
                 // The press squish is undone on release.
                 transform.localScale = defaultScale * 0.95f;
                 BackgroundPattern.instance.PatternPop(1);
@@ -103,13 +110,14 @@ public class Cookie : MonoBehaviour
                 }
             }
 
-            if (Input.GetMouseButtonUp(0))
+            if (Input.GetMouseButtonUp(0) && clicked)
             {
+                clicked = false;
                 transform.localScale = defaultScale;
 
                 if (GameLogic.gameState != GameState.MainMenu)
                 {
-                    // Points are scored on release over the cookie, not on press.
+                    // Points are scored on releasing a press on the cookie, not on the press.
                     The.gameLogic.GetPoints();
                 }
             }

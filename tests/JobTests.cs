@@ -104,6 +104,22 @@ public class JobTests
         }
         Assert.Contains("score=10 level=2 bar=0.00", Example.Status());
         Assert.Equal(2, Sounds("level up"));
+
+        // A press dragged off the cookie springs back and scores on release; one from elsewhere does not.
+        float size = Example.cookie.transform.localScale.x;
+        Host.pointerOver = Example.cookie;
+        Host.MouseButton(true);
+        Host.Frame();
+        Host.pointerOver = null;
+        Host.MouseButton(false);
+        Host.Frame();
+        Assert.Equal((size, 11), (Example.cookie.transform.localScale.x, Var.score));
+        Host.MouseButton(true);
+        Host.Frame();
+        Host.pointerOver = Example.cookie;
+        Host.MouseButton(false);
+        Host.Frame();
+        Assert.Equal(11, Var.score);
     }
 
     [Fact]
