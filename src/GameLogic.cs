@@ -18,7 +18,7 @@ public class GameLogic : MonoBehaviour
 
     public void GetPoints()
     {
-        Var.score++;
+        Var.score += Var.scorePerClick;
 
         The.gameUI.UpdateScore();
     }
