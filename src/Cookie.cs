@@ -91,7 +91,7 @@ public class Cookie : MonoBehaviour
                     
                     // Reaches exactly 1 when the streak starts and keeps rising with further
                     // clicks.
-                    clickStreakRatio = (float)clicks / (float)clicksForStreak;
+                    clickStreakRatio = (float)clicks / clicksForStreak;
 
                     BackgroundColor.instance.UpdateColor();
                     
