@@ -46,8 +46,7 @@ public class Crumbs : MonoBehaviour
     {
         for(int i = 0; i < amount; i++)
         {
-            GameObject crumb;
-            crumb = new GameObject("Crumb" + i);
+            GameObject crumb = new GameObject("Crumb" + i);
             crumb.transform.parent = this.transform;
             // Each axis comes from a separate RandomPosition call; z is discarded.
             crumb.transform.position = new Vector3(transform.position.x + RandomPosition().x, transform.position.y + RandomPosition().y, 0);
@@ -82,14 +81,13 @@ public class Crumbs : MonoBehaviour
             // Scales the Rigidbody2D's existing gravity scale rather than replacing it.
             rb.gravityScale *= Random.Range(minGravityMultiplier, maxGravityMultiplier);
             // The impulse is straight up; sideways spread comes only from the spawn offset.
-            crumb.GetComponent<Rigidbody2D>().AddForce(Vector2.up * Random.Range(minForceUp, maxForceUp), ForceMode2D.Impulse);
+            rb.AddForce(Vector2.up * Random.Range(minForceUp, maxForceUp), ForceMode2D.Impulse);
         }
     }
 
     Vector3 RandomPosition()
     {
-        Vector3 pos = new Vector3(Random.Range(-crumbSpawnRange, crumbSpawnRange), Random.Range(-crumbSpawnRange, crumbSpawnRange), Random.Range(-crumbSpawnRange, crumbSpawnRange));
-        return pos;
+        return new Vector3(Random.Range(-crumbSpawnRange, crumbSpawnRange), Random.Range(-crumbSpawnRange, crumbSpawnRange), Random.Range(-crumbSpawnRange, crumbSpawnRange));
     }
 
     private void DestroyCrumbs()
